@@ -639,9 +639,9 @@ namespace FileCompare
 
             // Option to search in all or only in current directory 
             if (chkSubDir.Checked)
-                searchoption = SeachingOptions.AllDirectories;
+                searchoption = SeachingOptions.AllFolders;
             else
-                searchoption = SeachingOptions.TopDirectoryOnly;
+                searchoption = SeachingOptions.TopFolderOnly;
              
             if (txtEXT.Text.Trim() == "") // No filter
             {
