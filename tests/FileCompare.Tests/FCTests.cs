@@ -107,6 +107,12 @@ namespace FileCompare.Tests
 			Control<CheckBox>("chkSize").Checked = false;
 			rows = Compare();
 			Assert.Equal(new[] { "Match a.txt", "Match b.txt", "Date d.txt", "Date e.txt" }, rows.OrderBy(ByName).ToArray());
+
+			Control<CheckBox>("chkDate").Checked = false;
+			Set(fc, "m_totalmatch", 0L);
+			rows = Compare();
+			Assert.Equal(new[] { "Match a.txt", "Match b.txt", "Match d.txt", "Match e.txt" }, rows.OrderBy(ByName).ToArray());
+			Assert.Equal(4L, Get<long>(fc, "m_totalmatch"));
 		}
 
 		[Fact]
@@ -124,6 +130,8 @@ namespace FileCompare.Tests
 			Assert.Equal(new[] { "Not Found c.bmp" }, Compare("chkSubDir"));
 			Control<RadioButton>("optEX").Checked = true;
 			Assert.Equal(new[] { "Match a.txt", "Size b.txt" }, Compare("chkSize").OrderBy(r => r).ToArray());
+			Control<TextBox>("txtEXT").Text = "bmp;t;";
+			Assert.Equal(new[] { "Match a.txt", "Size b.txt" }, Compare().OrderBy(r => r).ToArray());
 		}
 
 		[Fact]
@@ -140,7 +148,7 @@ namespace FileCompare.Tests
 			Assert.Empty(Compare("chkSubDir"));
 
 			Set(fc, "m_stop", false);
-			Compare();
+			Compare("chkHide");
 			Assert.Single(Rows());
 			Call(fc, "btnStopRecon_Click", this, EventArgs.Empty);
 			Call(fc, "Reconcile");

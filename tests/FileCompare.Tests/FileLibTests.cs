@@ -65,6 +65,10 @@ namespace FileCompare.Tests
 			Assert.False(io.FileMove(At("b.txt"), At("d.txt")));
 			Assert.Null(io.FileDeleteEx(At("c.txt")));
 			Assert.Null(io.FileDeleteEx(At("c.txt")));
+
+			Assert.False(io.FileCopy(At("none.txt"), a, true));
+			Assert.NotNull(io.FileCopyEx(At("none.txt"), a, true));
+			Assert.Equal("one", File.ReadAllText(a));
 		}
 
 		[Fact]
@@ -129,11 +133,32 @@ namespace FileCompare.Tests
 		}
 
 		[Fact]
-		public void SyncFolderReportsAMissingMasterFolder()
+		public void SyncFolderReportsMissingFolders()
 		{
 			SyncStats stats;
 			var err = io.SyncFolder(At("none"), At("c"), true, out stats);
 			Assert.Equal("Could not find or access Master folder; " + At("none"), Assert.Single(err));
+
+			WriteFile(At("m", "a.txt"), "a", Day);
+			Assert.NotEmpty(io.SyncFolder(At("m"), At("none"), true, out stats));
+		}
+
+		[Fact]
+		public void SyncFolderMapsOnlyTheLeadingMasterPath()
+		{
+			WriteFile(At("m", "am", "x.txt"), "x", Day);
+			string cwd = Environment.CurrentDirectory;
+			Environment.CurrentDirectory = root;
+			try
+			{
+				SyncStats stats;
+				Assert.Empty(io.SyncFolder("m", "c", true, out stats));
+			}
+			finally
+			{
+				Environment.CurrentDirectory = cwd;
+			}
+			Assert.Equal(new[] { "c/am/x.txt", "m/am/x.txt" }, Names(Directory.GetFiles(root, "*", SearchOption.AllDirectories)));
 		}
 
 		[Fact]
@@ -146,7 +171,7 @@ namespace FileCompare.Tests
 			Assert.Equal(new[] { "a.txt", "s/b.txt" }, Names(io.GetFiles(root, "*.txt", SeachingOptions.AllFolders)));
 			Assert.Equal(new[] { "s" }, Names(io.GetFolders(root, "*", SeachingOptions.TopFolderOnly)));
 			Assert.Equal(new[] { "s", "s/t" }, Names(io.GetFolders(root, "*", SeachingOptions.AllFolders)));
-			Assert.Null(io.GetFiles(At("none"), "*", SeachingOptions.AllFolders));
+			Assert.Throws<DirectoryNotFoundException>(() => io.GetFiles(At("none"), "*", SeachingOptions.AllFolders));
 		}
 
 		[Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Windows.Forms;
 using Common;
 using Common.Forms;
@@ -71,6 +72,14 @@ namespace FileCompare.Tests
 			LocalSettings.DeleteSetting("Colour", LocalSettingsSections.Settings);
 			LocalSettings.SettingCacheClear();
 			Assert.Null(LocalSettings.GetSetting("Colour", LocalSettingsSections.Settings));
+
+			string other = Path.Combine(NewFolder(), "Other.xml");
+			LocalSettings.SaveSetting(other, "Colour", "green", LocalSettingsSections.Settings);
+			LocalSettings.SaveSetting("Colour", "red", LocalSettingsSections.Settings);
+			Assert.Equal("green", LocalSettings.GetSetting(other, "Colour", LocalSettingsSections.Settings));
+			File.WriteAllText(other, File.ReadAllText(other).Replace("green", "white"));
+			File.SetLastWriteTime(other, DateTime.Now.AddMinutes(1));
+			Assert.Equal("white", LocalSettings.GetSetting(other, "Colour", LocalSettingsSections.Settings));
 		}
 	}
 }

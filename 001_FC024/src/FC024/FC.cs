@@ -625,7 +625,7 @@ namespace FileCompare
             ArrayList includearray = new ArrayList();
             SeachingOptions searchoption;
                                     
-            string[] extCharacters = txtEXT.Text.Split(";".ToCharArray());
+            string[] extCharacters = txtEXT.Text.Split(";".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
 		    string masterPath = txtMaster.Text;
 			string toPath = txtCompare.Text; 
 			long srcSize = 0;
@@ -664,11 +664,11 @@ namespace FileCompare
                             string[] ext2 = ext.Split(".".ToCharArray());
                             if (ext2.GetLength(0) > 1)
                             {
-                                if (io.GetExtension(file).ToUpper().EndsWith(ext2[1].ToUpper())) include = true;
+                                if (io.GetExtension(file).ToUpper() == "." + ext2[1].ToUpper()) include = true;
                             }
                             else
                             {
-                                if (io.GetExtension(file).ToUpper().EndsWith(ext2[0].ToUpper())) include = true;
+                                if (io.GetExtension(file).ToUpper() == "." + ext2[0].ToUpper()) include = true;
                             }
                         }
                         if (!include) includearray.Add(file);
@@ -702,7 +702,7 @@ namespace FileCompare
                     Application.DoEvents();
                 if (m_stop)
                     break;
-                comparePath = fullpath.Replace(masterPath, toPath);
+                comparePath = toPath + fullpath.Substring(masterPath.Length);
                 srcSize = 0;
                 dstSize = 0;
                 srcDate = Convert.ToDateTime("1/1/0001");
@@ -746,6 +746,12 @@ namespace FileCompare
                     }
                     else
                     {
+                        if (!chkSize.Checked && !chkDate.Checked)
+                        {
+                            if (!chkHide.Checked) AddItem(0, "Match", comparePath, srcSize, dstSize, srcDate, dstDate);
+                            m_totalmatch += 1;
+                        }
+
                         if (chkSize.Checked)
                         {
                             if (srcSize == dstSize)
@@ -826,7 +832,7 @@ namespace FileCompare
 					{
 						//Create folder, if the folder doesn't exist
 						io.FolderCreate(itm.SubItems[1].Text);
-						io.FileCopyEx(itm.SubItems[1].Text.Replace(txtCompare.Text, txtMaster.Text)+itm.SubItems[2].Text, itm.SubItems[1].Text+itm.SubItems[2].Text, true);
+						io.FileCopyEx(txtMaster.Text+itm.SubItems[1].Text.Substring(txtCompare.Text.Length)+itm.SubItems[2].Text, itm.SubItems[1].Text+itm.SubItems[2].Text, true);
 						Application.DoEvents();
 					}
 			}
@@ -929,7 +935,7 @@ namespace FileCompare
 
 		private void btnSave_Click(object sender, EventArgs e)
 		{
-			System.IO.StreamWriter file;
+			System.IO.StreamWriter file = null;
             string strError=null;           
 
 			saveFileDialog1.Filter = "Tab Delimited (*.txt)|*.txt";
@@ -958,6 +964,11 @@ namespace FileCompare
 				catch(Exception ex)
 				{
 					 strError = ex.Message;
+				}
+				finally
+				{
+					// Release the file when a write failed; that error is already in strError
+					try { if (file != null) file.Close(); } catch {}
 				}
 
 				if (strError == null)

@@ -64,17 +64,13 @@ using System.IO;
 
 		internal static Boolean FileCopy(String SourceFile, String DestinationFile, Boolean OverWrite)
 		{
-			if (OverWrite)
-				FileDelete(DestinationFile);
-			File.Copy(SourceFile,DestinationFile);
+			File.Copy(SourceFile,DestinationFile,OverWrite);
 			return true;
 		}
 
 		internal static void FileCopyEx(String SourceFile, String DestinationFile, Boolean OverWrite)
 		{
-			if (OverWrite)
-				FileDelete(DestinationFile);
-			File.Copy(SourceFile,DestinationFile);
+			File.Copy(SourceFile,DestinationFile,OverWrite);
 		}
 
 		internal static Boolean FileDelete(String FileName)

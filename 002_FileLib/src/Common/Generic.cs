@@ -15,15 +15,20 @@ namespace Common
 		internal static Boolean IsNumeric(String Words)
 		{
 			char[] Chars = Words.ToCharArray();
+			Boolean Digit = false;
 
 			foreach (char AChar in Chars)
 			{
 				if (AChar < '0' || AChar > '9')
+				{
 					if (AChar.ToString() != "." & AChar.ToString() != ",")
 					  return false;
+				}
+				else
+					Digit = true;
 			}
 
-			return true;
+			return Digit;
 		}
 
 		internal static Boolean IsDate(String Value)
@@ -51,8 +56,8 @@ namespace Common
 			if (Text == "\\" || Text == "/")
 				return "";
 
-			// For the case of multiple '\'. 
-			while (Text.StartsWith("\\")) 
+			// For the case of multiple '\', mixed with '/'. 
+			while (Text.StartsWith("\\") || Text.StartsWith("/")) 
 			{
 				Text = Text.Substring(1);				
 			}
@@ -65,8 +70,8 @@ namespace Common
 			
 			// Strip trailing
 
-			// For the case of multiple '\'. 
-			while (Text.EndsWith("\\"))
+			// For the case of multiple '\', mixed with '/'. 
+			while (Text.EndsWith("\\") || Text.EndsWith("/"))
 			{
 				Text = Text.Substring(0,Text.Length-1);
 			}
@@ -129,7 +134,7 @@ namespace Common
 				Result = true;
 			if (Text.IndexOf(")") >= 0)
 				Result = true;
-			if (Text.IndexOf("( ") >= 0)
+			if (Text.IndexOf("(") >= 0)
 				Result = true;
 			if (Text.IndexOf("[") >= 0)
 				Result = true;
@@ -198,7 +203,7 @@ namespace Common
 				return;
 
 			// Append to file
-			StreamWriter Writer;
+			StreamWriter Writer = null;
 			String FileName = "";
 			String Pre = "";
 
@@ -257,6 +262,10 @@ namespace Common
             } 
             catch (Exception) 
             {
+            }
+            finally
+            {
+				try { if (Writer != null) Writer.Close(); } catch (Exception) {}
             }
 		}
 		#endregion

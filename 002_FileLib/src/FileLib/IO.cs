@@ -399,6 +399,7 @@ namespace FileLib
 			}
 			catch (Exception exp)
 			{
+				Err.Add(exp.Message);
 				Common.Generic.LogAppend(Common.LogCategories.System, Common.LogTypes.Error, "master=" + master + ", compare=" + compare + ", " + exp.Message, this.LogUser, this.LogPath, this.CaptureInfoLogs);
 			}
 
@@ -428,7 +429,7 @@ namespace FileLib
 
 			try
 			{
-				FileOps.SetNormalFileAttribute(FileName);
+				FileOps.SetNormalFileAttributeEx(FileName);
 				Common.Generic.LogAppend(Common.LogCategories.System, Common.LogTypes.Information, "FileName=" + FileName, this.LogUser, this.LogPath, this.CaptureInfoLogs);
 			}
 			catch (Exception exp)
@@ -443,8 +444,8 @@ namespace FileLib
 		public string ConvertLocalPathToShare(string FolderName, string ServerName)
 		{
 			string myFolderName = FolderName.Replace(":\\", "$\\");
-			string Share = "{0}" + myFolderName;
-			return (string.Format(Share, @"\\" + ServerName + @"\"));
+			string Share = "{0}{1}";
+			return (string.Format(Share, @"\\" + ServerName + @"\", myFolderName));
 		}
 
 		public long GetFileSize(string FileName)	// Byte Count
@@ -571,8 +572,10 @@ namespace FileLib
 					Files = (string[])tmpResult.ToArray(typeof(string));
 				}
 			}
-			catch
+			catch (Exception exp)
 			{
+				Common.Generic.LogAppend(Common.LogCategories.System, Common.LogTypes.Error, "Folder=" + Folder + ", Filter=" + Filter + ", " + exp.Message, this.LogUser, this.LogPath, this.CaptureInfoLogs);
+				throw;
 			}
 			return(Files);
 		}

@@ -32,7 +32,15 @@ namespace Common
 			}
 
 			SmtpClient smtp = new SmtpClient(MailServer);
-			smtp.Send(MailMess);
+			try
+			{
+				smtp.Send(MailMess);
+			}
+			finally
+			{
+				smtp.Dispose();
+				MailMess.Dispose();
+			}
 		}
 	}
 }

@@ -47,13 +47,13 @@ class Sync
 			Statistics.master_folders = master_directories.GetLength(0);
 			foreach (string master_directory in master_directories)
 			{
-				compare_filename = master_directory.Replace(master, compare);
+				compare_filename = compare + master_directory.Substring(master.Length);
 				if (!Directory.Exists(compare_filename))
 				{
 					try
 					{
 						// Add New Compare Directory
-						FileOps.FolderCreateEx(master_directory.Replace(master, compare));
+						FileOps.FolderCreateEx(compare + master_directory.Substring(master.Length));
 						Statistics.new_compare_folders++;
 					}
 					catch (Exception exp)
@@ -67,14 +67,14 @@ class Sync
 			Statistics.master_files = master_files.GetLength(0);
 			foreach (string master_file in master_files)
 			{
-				master_filename = master_file.Replace(master, compare);
+				master_filename = compare + master_file.Substring(master.Length);
 
 				if (!File.Exists(master_filename))
 				{
 					try
 					{
 						// Add new Compare File
-						FileOps.FileCopyEx(master_file, master_file.Replace(master, compare), true);
+						FileOps.FileCopyEx(master_file, compare + master_file.Substring(master.Length), true);
 						Statistics.new_compare_files++;
 					}
 					catch (Exception exp)
@@ -89,7 +89,7 @@ class Sync
 						try
 						{
 							// Update Compare File 
-							FileOps.FileCopyEx(master_file, master_file.Replace(master, compare), true);
+							FileOps.FileCopyEx(master_file, compare + master_file.Substring(master.Length), true);
 							Statistics.update_compare_files++;
 						}
 						catch (Exception exp)
@@ -108,7 +108,7 @@ class Sync
 				{
 					foreach (string master_dir in master_directories)
 					{
-						if (compare_dir.ToUpper() == master_dir.Replace(master, compare).ToUpper())
+						if (compare_dir.ToUpper() == (compare + master_dir.Substring(master.Length)).ToUpper())
 						{
 							Orphan = true;
 							break;
@@ -135,7 +135,7 @@ class Sync
 				{
 					foreach (string master_file in master_files)
 					{
-						if (compare_file.ToUpper() == master_file.Replace(master, compare).ToUpper())
+						if (compare_file.ToUpper() == (compare + master_file.Substring(master.Length)).ToUpper())
 						{
 							Orphan = true;
 							break;
@@ -149,8 +149,9 @@ class Sync
 							FileOps.FileDeleteEx(compare_file);
 							Statistics.del_compare_files++;
 						}
-						catch
+						catch (Exception exp)
 						{
+							Err.Add(exp.Message);
 						}
 					}
 					Orphan = false;
@@ -163,8 +164,9 @@ class Sync
 						FileOps.FolderDeleteEx(errdirs);
 						Statistics.del_compare_folders++;
 					}
-					catch
+					catch (Exception exp)
 					{
+						Err.Add(exp.Message);
 					}
 				}
 			}

@@ -16,6 +16,8 @@ namespace Common
 	internal class LocalSettings
 	{		
 		private static XmlDocument SettingXMLDoc;
+		private static string SettingXMLFile;
+		private static DateTime SettingXMLTime;
 
 		#region LocalSettings File Operations
 		/// <summary>
@@ -40,6 +42,13 @@ namespace Common
 		internal static void SettingCacheClear()
 		{
 			SettingXMLDoc = null;
+		}
+
+		private static void SettingCacheSet(XmlDocument xmlDoc, string SettingFile)
+		{
+			SettingXMLDoc = xmlDoc;
+			SettingXMLFile = SettingFile;
+			SettingXMLTime = System.IO.File.GetLastWriteTimeUtc(SettingFile);
 		}
 		
 		internal static string SettingFileType()
@@ -120,9 +129,7 @@ namespace Common
 		private static string FormatXMLValue(string Value)
 		{
 			if(Value==null || Value == "") return Value;
-			string[] chars = {"<","&"};
-			foreach(string ch in chars)
-				Value = Value.Replace(ch,"");
+			// InnerText escapes '<' and '&' itself, so the value is kept whole
 			return Value;
 		}
 		#endregion
@@ -237,13 +244,15 @@ namespace Common
 			level3 = FormatXMLName(level3);
 			try
 			{
+				if(SettingXMLDoc != null && (SettingFile != SettingXMLFile || System.IO.File.GetLastWriteTimeUtc(SettingFile) != SettingXMLTime))
+					SettingXMLDoc = null;
 				if(SettingXMLDoc != null || System.IO.File.Exists(SettingFile))
 				{
 					XmlDocument xmlDoc = new XmlDocument();
 					if (SettingXMLDoc == null)
 					{
 						xmlDoc.Load(SettingFile);
-						SettingXMLDoc = xmlDoc;
+						SettingCacheSet(xmlDoc, SettingFile);
 					}
 					else
 					{
@@ -382,13 +391,15 @@ namespace Common
 			level3 = FormatXMLName(level3);
 			try
 			{
+				if(SettingXMLDoc != null && (SettingFile != SettingXMLFile || System.IO.File.GetLastWriteTimeUtc(SettingFile) != SettingXMLTime))
+					SettingXMLDoc = null;
 				if(SettingXMLDoc != null || System.IO.File.Exists(SettingFile))
 				{
 					XmlDocument xmlDoc = new XmlDocument();
 					if (SettingXMLDoc == null)
 					{
 						xmlDoc.Load(SettingFile);
-						SettingXMLDoc = xmlDoc;
+						SettingCacheSet(xmlDoc, SettingFile);
 					}
 					else
 					{
@@ -637,7 +648,7 @@ namespace Common
 				}
 				node.InnerText = FormatXMLValue(Value);	
 				xmlDoc.Save(SettingFile);
-				SettingXMLDoc = xmlDoc;
+				SettingCacheSet(xmlDoc, SettingFile);
 			}
 			catch(Exception ex)
 			{
@@ -820,7 +831,7 @@ namespace Common
 					node.AppendChild(child);
 				}
 				xmlDoc.Save(SettingFile);
-				SettingXMLDoc = xmlDoc;
+				SettingCacheSet(xmlDoc, SettingFile);
 			}
 			catch(Exception ex)
 			{
@@ -964,7 +975,7 @@ namespace Common
 					section.RemoveChild(section.SelectSingleNode(Name));
 				}
 				xmlDoc.Save(SettingFile);
-				SettingXMLDoc = xmlDoc;
+				SettingCacheSet(xmlDoc, SettingFile);
 			}
 			catch(Exception ex)
 			{
