@@ -53,7 +53,7 @@ class Sync
 					try
 					{
 						// Add New Compare Directory
-						FileOps.FolderCreateEx(compare + master_directory.Substring(master.Length));
+						FileOps.FolderCreateEx(compare_filename);
 						Statistics.new_compare_folders++;
 					}
 					catch (Exception exp)
@@ -74,7 +74,7 @@ class Sync
 					try
 					{
 						// Add new Compare File
-						FileOps.FileCopyEx(master_file, compare + master_file.Substring(master.Length), true);
+						FileOps.FileCopyEx(master_file, master_filename, true);
 						Statistics.new_compare_files++;
 					}
 					catch (Exception exp)
@@ -89,7 +89,7 @@ class Sync
 						try
 						{
 							// Update Compare File 
-							FileOps.FileCopyEx(master_file, compare + master_file.Substring(master.Length), true);
+							FileOps.FileCopyEx(master_file, master_filename, true);
 							Statistics.update_compare_files++;
 						}
 						catch (Exception exp)

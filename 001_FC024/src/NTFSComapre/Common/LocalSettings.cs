@@ -50,6 +50,12 @@ namespace Common
 			SettingXMLFile = SettingFile;
 			SettingXMLTime = System.IO.File.GetLastWriteTimeUtc(SettingFile);
 		}
+
+		private static void SettingCacheCheck(string SettingFile)
+		{
+			if(SettingXMLDoc != null && (SettingFile != SettingXMLFile || System.IO.File.GetLastWriteTimeUtc(SettingFile) != SettingXMLTime))
+				SettingXMLDoc = null;
+		}
 		
 		internal static string SettingFileType()
 		{			
@@ -244,8 +250,7 @@ namespace Common
 			level3 = FormatXMLName(level3);
 			try
 			{
-				if(SettingXMLDoc != null && (SettingFile != SettingXMLFile || System.IO.File.GetLastWriteTimeUtc(SettingFile) != SettingXMLTime))
-					SettingXMLDoc = null;
+				SettingCacheCheck(SettingFile);
 				if(SettingXMLDoc != null || System.IO.File.Exists(SettingFile))
 				{
 					XmlDocument xmlDoc = new XmlDocument();
@@ -391,8 +396,7 @@ namespace Common
 			level3 = FormatXMLName(level3);
 			try
 			{
-				if(SettingXMLDoc != null && (SettingFile != SettingXMLFile || System.IO.File.GetLastWriteTimeUtc(SettingFile) != SettingXMLTime))
-					SettingXMLDoc = null;
+				SettingCacheCheck(SettingFile);
 				if(SettingXMLDoc != null || System.IO.File.Exists(SettingFile))
 				{
 					XmlDocument xmlDoc = new XmlDocument();
