@@ -1,7 +1,8 @@
 using System;
 using System.IO;
 
-
+namespace Common
+{
 	internal class FileOps 
 	{
 	
@@ -233,3 +234,4 @@ using System.IO;
 		   File.SetAttributes(FileName, FileAttributes.Normal);
 		}
 	}
+}

@@ -2,6 +2,7 @@ namespace FileLib
 {
 	using System;
 	using System.Collections; 
+	using Common;
 
 	public class IO
 	{
