@@ -43,18 +43,18 @@ class Sync
 				return (Err);
 			}
 
-			string master_filename, compare_filename;
+			string compare_directory, compare_filename;
 			string[] master_directories = Directory.GetDirectories(master, "*.*", SearchOption.AllDirectories);
 			Statistics.master_folders = master_directories.GetLength(0);
 			foreach (string master_directory in master_directories)
 			{
-				compare_filename = compare + master_directory.Substring(master.Length);
-				if (!Directory.Exists(compare_filename))
+				compare_directory = compare + master_directory.Substring(master.Length);
+				if (!Directory.Exists(compare_directory))
 				{
 					try
 					{
 						// Add New Compare Directory
-						FileOps.FolderCreateEx(compare_filename);
+						FileOps.FolderCreateEx(compare_directory);
 						Statistics.new_compare_folders++;
 					}
 					catch (Exception exp)
@@ -68,14 +68,14 @@ class Sync
 			Statistics.master_files = master_files.GetLength(0);
 			foreach (string master_file in master_files)
 			{
-				master_filename = compare + master_file.Substring(master.Length);
+				compare_filename = compare + master_file.Substring(master.Length);
 
-				if (!File.Exists(master_filename))
+				if (!File.Exists(compare_filename))
 				{
 					try
 					{
 						// Add new Compare File
-						FileOps.FileCopyEx(master_file, master_filename, true);
+						FileOps.FileCopyEx(master_file, compare_filename, true);
 						Statistics.new_compare_files++;
 					}
 					catch (Exception exp)
@@ -85,12 +85,12 @@ class Sync
 				}
 				else
 				{
-					if (File.GetLastWriteTime(master_file) != File.GetLastWriteTime(master_filename))
+					if (File.GetLastWriteTime(master_file) != File.GetLastWriteTime(compare_filename))
 					{
 						try
 						{
 							// Update Compare File 
-							FileOps.FileCopyEx(master_file, master_filename, true);
+							FileOps.FileCopyEx(master_file, compare_filename, true);
 							Statistics.update_compare_files++;
 						}
 						catch (Exception exp)
