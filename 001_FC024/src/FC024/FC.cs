@@ -630,8 +630,8 @@ namespace FileCompare
 			string toPath = txtCompare.Text; 
 			long srcSize = 0;
 			long dstSize = 0;
-			DateTime srcDate = Convert.ToDateTime("1/1/0001");
-			DateTime dstDate = Convert.ToDateTime("1/1/0001");
+			DateTime srcDate = DateTime.MinValue;
+			DateTime dstDate = DateTime.MinValue;
 
 			//Check if path ends with \
 			if (!masterPath.EndsWith("\\")) masterPath += "\\";
@@ -705,8 +705,8 @@ namespace FileCompare
                 comparePath = toPath + fullpath.Substring(masterPath.Length);
                 srcSize = 0;
                 dstSize = 0;
-                srcDate = Convert.ToDateTime("1/1/0001");
-                dstDate = Convert.ToDateTime("1/1/0001");
+                srcDate = DateTime.MinValue;
+                dstDate = DateTime.MinValue;
                 
                 if (!io.FileExist(comparePath))
                 {
@@ -813,8 +813,8 @@ namespace FileCompare
 
             if (chkDate.Checked)
             {
-                if (MasterDate > Convert.ToDateTime("1/1/0001")) arr[5] = String.Format("{0:s}", MasterDate);
-                if (CompareDate > Convert.ToDateTime("1/1/0001")) arr[6] = String.Format("{0:s}", CompareDate);
+                if (MasterDate > DateTime.MinValue) arr[5] = String.Format("{0:s}", MasterDate);
+                if (CompareDate > DateTime.MinValue) arr[6] = String.Format("{0:s}", CompareDate);
             }
 			
             ListViewItem itm;
