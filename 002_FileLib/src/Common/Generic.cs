@@ -62,23 +62,11 @@ namespace Common
 				Text = Text.Substring(1);				
 			}
 
-			// For the case of multiple '/'.
-			while (Text.StartsWith("/"))
-			{
-				Text = Text.Substring(1);
-			}
-			
 			// Strip trailing
 
 			// For the case of multiple '\', mixed with '/'. 
 			while (Text.EndsWith("\\") || Text.EndsWith("/"))
 			{
-				Text = Text.Substring(0,Text.Length-1);
-			}
-
-			// For the case of multiple '/'. 
-			while (Text.EndsWith("/")) 
-			{				
 				Text = Text.Substring(0,Text.Length-1);
 			}
 

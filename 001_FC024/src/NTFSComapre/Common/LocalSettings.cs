@@ -134,7 +134,6 @@ namespace Common
 
 		private static string FormatXMLValue(string Value)
 		{
-			if(Value==null || Value == "") return Value;
 			// InnerText escapes '<' and '&' itself, so the value is kept whole
 			return Value;
 		}
