@@ -445,8 +445,7 @@ namespace FileLib
 		public string ConvertLocalPathToShare(string FolderName, string ServerName)
 		{
 			string myFolderName = FolderName.Replace(":\\", "$\\");
-			string Share = "{0}{1}";
-			return (string.Format(Share, @"\\" + ServerName + @"\", myFolderName));
+			return (@"\\" + ServerName + @"\" + myFolderName);
 		}
 
 		public long GetFileSize(string FileName)	// Byte Count
